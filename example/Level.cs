@@ -78,7 +78,7 @@ public static class Level
         sceneManager.Checkpoints.Add(Make("checkpoint2", new Vector3(20, 0, 20)));
 
         wolves.Clear();
-        AddWolf("patrolWolf", false, new Vector3(-15, 0, 10), new Vector3(-15, 0, 20), new Vector3(-5, 0, 20));
+        AddWolf("patrolWolf", false, new Vector3(-15, 0, 10), new Vector3(-15, 0, 10), new Vector3(-15, 0, 20), new Vector3(-5, 0, 20));
         AddWolf("guardWolf", true, new Vector3(15, 0, 0), new Vector3(15, 0, 5), new Vector3(20, 0, 0));
 
         GameObject plate = Make("pressurePlate", new Vector3(0, 0, -5));

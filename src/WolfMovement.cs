@@ -95,7 +95,7 @@ public class WolfMovement : MonoBehaviour
         
 
         StopCoroutine("AttackWait");
-        StartCoroutine(AttackWait(target));
+        StartCoroutine("AttackWait", target);
 
        
     }

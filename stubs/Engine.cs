@@ -169,7 +169,7 @@ namespace UnityEngine
             .SelectMany(o => o.components.OfType<BoxCollider>()).Where(c => c.enabled).ToList();
 
         /// <summary>
-        /// Moves each body, then sends OnTriggerEnter, Stay and Exit to pairs with a trigger, and
+        /// Moves each body, then sends OnTriggerEnter, then Stay on each step, and Exit to pairs with a trigger, and
         /// OnCollisionEnter once to other pairs that come to overlap.
         /// </summary>
         internal static void Step(float deltaTime)
@@ -198,7 +198,11 @@ namespace UnityEngine
                 bool entering = !contacts.ContainsKey((a, b));
                 if (trigger)
                 {
-                    Message(a, b, entering ? "OnTriggerEnter" : "OnTriggerStay");
+                    if (entering)
+                    {
+                        Message(a, b, "OnTriggerEnter");
+                    }
+                    Message(a, b, "OnTriggerStay");
                 }
                 else if (entering)
                 {
