@@ -64,7 +64,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public string name => gameObject.name;
-        public string tag => gameObject.tag;
 
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
@@ -147,7 +146,7 @@ namespace UnityEngine
     }
 
     /// <summary>A running coroutine: resumes each frame, or once its WaitForSeconds has passed.</summary>
-    public class Coroutine
+    internal class Coroutine
     {
         internal static List<Coroutine> running = new List<Coroutine>();
         readonly MonoBehaviour owner;
