@@ -34,7 +34,8 @@ public static class Program
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         Input.Hold(words.Skip(1).Where(w => !w.Contains('=')),
             words.Where(w => w.Contains('=')).ToDictionary(w => w.Split('=')[0], w => float.Parse(w.Split('=')[1])));
-        for (int frame = 0; frame < int.Parse(words[0]); frame++)
+        int frames = int.Parse(words[0]);
+        for (int frame = 0; frame < frames; frame++)
         {
             PlayerLoop.Frame(0.02f);
             if (frame == 0 && SceneManager.loadedIndex == 1)
