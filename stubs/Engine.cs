@@ -34,8 +34,7 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        static List<MonoBehaviour> Live() => GameObject.all.Where(o => o.activeInHierarchy)
-            .SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+        static List<MonoBehaviour> Live() => GameObject.Active<MonoBehaviour>().Where(b => b.enabled).ToList();
 
         static void Send(string methodName)
         {
@@ -165,8 +164,7 @@ namespace UnityEngine
         const float floorFriction = 0.6f * 9.81f;
         internal static Dictionary<(BoxCollider, BoxCollider), bool> contacts = new Dictionary<(BoxCollider, BoxCollider), bool>();
 
-        static List<BoxCollider> Enabled() => GameObject.all.Where(o => o.activeInHierarchy)
-            .SelectMany(o => o.components.OfType<BoxCollider>()).Where(c => c.enabled).ToList();
+        static List<BoxCollider> Enabled() => GameObject.Active<BoxCollider>().Where(c => c.enabled).ToList();
 
         /// <summary>
         /// Moves each body, then sends OnTriggerEnter, then Stay on each step, and Exit to pairs with a trigger, and
@@ -174,7 +172,7 @@ namespace UnityEngine
         /// </summary>
         internal static void Step(float deltaTime)
         {
-            foreach (Rigidbody body in GameObject.all.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(b => b != null))
+            foreach (Rigidbody body in GameObject.Active<Rigidbody>())
             {
                 body.transform.position += body.velocity * deltaTime;
                 Vector3 across = new Vector3(body.velocity.x, 0, body.velocity.z);

@@ -27,6 +27,9 @@ namespace UnityEngine
         /// <summary>Active itself and under active parents.</summary>
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
+        /// <summary>The components of this type on every active object.</summary>
+        internal static List<T> Active<T>() => all.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
+
         public void SetActive(bool value) { activeSelf = value; }
 
         public bool CompareTag(string tag) => this.tag == tag;
