@@ -101,7 +101,11 @@ public static class Level
         spawn.player = body.transform;
         spawn.fallLength = -5;
 
-        AddBox(Make("ground", new Vector3(-8, -1, -5)), new Vector3(4, 1, 4));
+        // The hover platform's ray sees layer 10 alone: the sheep and the ground below the platform.
+        body.layer = 10;
+        GameObject ground = Make("ground", new Vector3(-8, -1, -5));
+        ground.layer = 10;
+        AddBox(ground, new Vector3(4, 1, 4));
         hover = Make("hoverPlatform", new Vector3(-8, 2, -5)).AddComponent<testHover>();
         hover.HeightMin = 1;
         hover.HeightMax = 4;

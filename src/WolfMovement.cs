@@ -34,9 +34,7 @@ public class WolfMovement : MonoBehaviour
         ExclamationMark.enabled = false;
         startLocation = transform.position;
         startRotation = transform.rotation;
-        // A list assigned in the Inspector is non-null even when empty, so an empty list still
-        // activates the wolf and followPath then fails indexing node 0.
-        if (nodeLocations != null)
+        if (nodeLocations != null && nodeLocations.Count > 0)
         {
             isActive = true;
         }

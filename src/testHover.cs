@@ -17,7 +17,7 @@ public class testHover : MonoBehaviour
 
     void Update()
     {
-        if(Physics.Raycast(this.transform.position, Vector3.down * 10, out Hit, layermask))
+        if(Physics.Raycast(this.transform.position, Vector3.down * 10, out Hit, Mathf.Infinity, layermask))
         {
            
             Debug.Log("My Y:" + this.transform.position.y + " | Min:" + HeightMin + " + " + HeightMax);

@@ -225,14 +225,15 @@ namespace UnityEngine
             a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y && a.min.z < b.max.z && b.min.z < a.max.z;
 
         /// <summary>
-        /// The nearest box along the ray within maxDistance, passing over boxes that hold the origin.
+        /// The nearest box on a layer in layerMask along the ray within maxDistance, passing over boxes
+        /// that hold the origin.
         /// </summary>
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = new RaycastHit();
             Vector3 dir = direction.normalized;
             float nearest = maxDistance;
-            foreach (BoxCollider box in Enabled())
+            foreach (BoxCollider box in Enabled().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0))
             {
                 float enter = 0, exit = float.MaxValue;
                 float[] o = { origin.x, origin.y, origin.z }, d = { dir.x, dir.y, dir.z };

@@ -14,6 +14,7 @@ namespace UnityEngine
 
         public string name;
         public string tag = "Untagged";
+        public int layer;
         public readonly Transform transform;
         public bool activeSelf { get; private set; } = true;
 

@@ -154,6 +154,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI;
+        public const float Infinity = float.PositiveInfinity;
 
         public static float Abs(float f) => MathF.Abs(f);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;

@@ -157,6 +157,12 @@ public class PropTests : LevelTest
         Level.body.transform.position = Vector3.zero;
         Play("50");
         Assert.Equal(3, Level.hover.transform.position.y, 0);
+        GameObject leaf = new GameObject("leaf");
+        leaf.transform.position = new Vector3(-8, 0.7f, -5);
+        leaf.AddComponent<BoxCollider>().size = new Vector3(1, 0.2f, 1);
+        Level.body.transform.position = new Vector3(-8, 0, -5);
+        Play("50");
+        Assert.Equal(3, Level.hover.transform.position.y, 0);
     }
 }
 
