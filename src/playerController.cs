@@ -18,9 +18,6 @@ public class playerController : MonoBehaviour
     public GameObject standardSheep, hidingSheep;
     bool isActive=true;
 
-    public playerController() {
-    }
-
     public enum state
     {
         normal,
@@ -99,8 +96,7 @@ public class playerController : MonoBehaviour
             StaminaManagerSprint();
             StateChecker();
             switchBodys();
-            // Dividing by 100 assumes maxStamina stays at 100.
-            stamFill.fillAmount = curStamina / 100f;
+            stamFill.fillAmount = curStamina / maxStamina;
             // Green only when exactly full. Yellow while above fatigueThreshold percent and not
             // fatigued. Otherwise red. Example: a threshold of 20 turns the bar red at a fill of
             // 0.2 or below.
@@ -201,18 +197,18 @@ public class playerController : MonoBehaviour
         {
             if (playerState == state.sprint)
             {
-                // Drain per second is 100 divided by the duration. Example: staminaLasts 4 drains
-                // 25 per second.
-                curStamina -= 100 / staminaLasts * Time.deltaTime;
+                // Drain per second is maxStamina divided by the duration. Example: staminaLasts 4
+                // drains 25 per second.
+                curStamina -= maxStamina / staminaLasts * Time.deltaTime;
             }
             if (playerState == state.hide)
             {
-                curStamina -= 100 / hideStaminaConsumption * Time.deltaTime;
+                curStamina -= maxStamina / hideStaminaConsumption * Time.deltaTime;
             }
         }
         if (playerState != state.sprint && playerState != state.hide)
         {
-            curStamina += 100 / staminaRecharge * Time.deltaTime;
+            curStamina += maxStamina / staminaRecharge * Time.deltaTime;
         }
         // Fatigue only starts outside sprint and hide, for example when sprint is released at or
         // below fatigueThreshold percent of max.
