@@ -32,7 +32,7 @@ public class spawnObj : MonoBehaviour
         if (!obstruction)// only meant to work when the resting place was cleared of any obstacles
             if (obj.transform.position.y <= fallLength) // if the object has fallen a certain amount it will be respawned at start pos
         {
-            obj.transform.position = objStart + new Vector3(0, 1, 0);
+            obj.transform.position = objStart + Vector3.up;
         }
         if (Input.GetKeyDown(KeyCode.R)) //used for debugging to reset pos of obj instead of having to wait for it to fall
         {
@@ -44,7 +44,7 @@ public class spawnObj : MonoBehaviour
     {
         if (!obstruction)
         {
-            obj.transform.position = objStart + new Vector3(0, 1, 0);
+            obj.transform.position = objStart + Vector3.up;
         }
     }
 
